@@ -982,4 +982,150 @@ namespace GeneXus.Programs
 		private SdtCAES_Reportados_CAES_ReportadosItem AV51CAES_Reportado ;
 	}
 
+	public class acontrolesdiarios__default : IDataStoreHelper
+	{
+		public Cursor[] getCursors( )
+		{
+			cursorDefinitions();
+			return new Cursor[] {
+				 new UpdateCursor(def[0])
+				,new UpdateCursor(def[1])
+				,new UpdateCursor(def[2])
+				,new UpdateCursor(def[3])
+				,new UpdateCursor(def[4])
+				,new UpdateCursor(def[5])
+				,new UpdateCursor(def[6])
+				,new ForEachCursor(def[7])
+				,new ForEachCursor(def[8])
+				,new ForEachCursor(def[9])
+				,new ForEachCursor(def[10])
+				,new ForEachCursor(def[11])
+				,new ForEachCursor(def[12])
+				,new UpdateCursor(def[13])
+				,new ForEachCursor(def[14])
+				,new ForEachCursor(def[15])
+				,new ForEachCursor(def[16])
+			};
+		}
+
+		private static CursorDef[] def;
+		private void cursorDefinitions( )
+		{
+			if ( def == null )
+			{
+				Object[] prmP00312;
+				prmP00312 = new Object[] {
+				new ParDef("ParametroCode",GXType.VarChar,60,0) ,
+				new ParDef("ParametroValor",GXType.VarChar,256,0)
+				};
+				Object[] prmP00319;
+				prmP00319 = new Object[] {
+				};
+				Object[] prmP003113;
+				prmP003113 = new Object[] {
+				new ParDef("EmpresaId",GXType.Int64,10,0) ,
+				new ParDef("Gx_date",GXType.Date,8,0)
+				};
+				Object[] prmP003115;
+				prmP003115 = new Object[] {
+				new ParDef("FEFinInterfase",GXType.Char,1,0){Nullable=true} ,
+				new ParDef("EmpresaId",GXType.Int64,10,0) ,
+				new ParDef("FEFechaAlta",GXType.Date,8,0) ,
+				new ParDef("FECabId",GXType.Int64,15,0)
+				};
+				Object[] prmP003118;
+				prmP003118 = new Object[] {
+				new ParDef("EmpresaId",GXType.Int64,10,0)
+				};
+				string sqlP00312 = "INSERT INTO Parametros(ParametroCode, ParametroValor) VALUES(:ParametroCode, :ParametroValor) ON CONFLICT DO NOTHING";
+				string sqlFEFactura = "SELECT EmpresaId, FECabEstadoFactura, FEFacturaEsExterna, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = :EmpresaId and FEFechaAlta = :Gx_date and FEFacturaEsExterna = 0";
+				def= new CursorDef[] {
+					 new CursorDef("P00312", sqlP00312, prmP00312)
+					,new CursorDef("P00313", sqlP00312, prmP00312)
+					,new CursorDef("P00314", sqlP00312, prmP00312)
+					,new CursorDef("P00315", sqlP00312, prmP00312)
+					,new CursorDef("P00316", sqlP00312, prmP00312)
+					,new CursorDef("P00317", sqlP00312, prmP00312)
+					,new CursorDef("P00318", sqlP00312, prmP00312)
+					,new CursorDef("P00319", "SELECT EmpresaId FROM Empresa ORDER BY EmpresaId", prmP00319)
+					,new CursorDef("P003110", "SELECT EmpresaRUC, EmpresaId FROM Empresa ORDER BY EmpresaRUC", prmP00319)
+					,new CursorDef("P003111", "SELECT EmpresaRUC, EmpresaId FROM Empresa ORDER BY EmpresaRUC", prmP00319)
+					,new CursorDef("P003112", "SELECT EmpresaRazonSocial, EmpresaId, EmpresaRUC, EmpresaCorreo FROM Empresa ORDER BY EmpresaId", prmP00319)
+					,new CursorDef("P003113", "SELECT EmpresaId, FEFacturaSincronizada, FEFacturaEsExterna, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = :EmpresaId and FEFechaAlta = :Gx_date and FEFacturaEsExterna = 0 and FEFacturaSincronizada = 0 and not FECabTmstFirma IS NULL ORDER BY FECabId", prmP003113)
+					,new CursorDef("P003114", "SELECT EmpresaId, FEFinInterfase, FECabEstadoFactura, FEFacturaEsExterna, FECabTmstFirma, FECabId, FEFechaAlta FROM FEFactura WHERE EmpresaId = :EmpresaId and FEFechaAlta = :Gx_date and FEFacturaEsExterna = 0 and not FECabTmstFirma IS NULL and FECabEstadoFactura = 'BE' ORDER BY FECabId", prmP003113)
+					,new CursorDef("P003115", "UPDATE FEFactura SET FEFinInterfase=:FEFinInterfase WHERE EmpresaId = :EmpresaId AND FEFechaAlta = :FEFechaAlta AND FECabId = :FECabId", prmP003115)
+					,new CursorDef("P003116", sqlFEFactura + " and not FECabTmstFirma IS NULL and FECabEstadoFactura = 'BS' ORDER BY FECabId", prmP003113)
+					,new CursorDef("P003117", sqlFEFactura + " and FECabTmstFirma IS NULL and FECabEstadoFactura = 'EF' ORDER BY FECabId", prmP003113)
+					,new CursorDef("P003118", "SELECT EmpresaId, MailMensajeProcesado, MailMensajeEntradaSalida, MailMensajeErrorBool, MailMensajeId FROM MailMensaje WHERE EmpresaId = :EmpresaId and MailMensajeEntradaSalida = 'S' and MailMensajeProcesado = 0 ORDER BY MailMensajeId", prmP003118)
+				};
+			}
+		}
+
+		public void getResults( int cursor ,
+		                        IFieldGetter rslt ,
+		                        Object[] buf )
+		{
+			switch ( cursor )
+			{
+				case 7 :
+					((long[]) buf[0])[0] = rslt.getLong(1);
+					return;
+				case 8 :
+				case 9 :
+					((long[]) buf[0])[0] = rslt.getLong(1);
+					((long[]) buf[1])[0] = rslt.getLong(2);
+					return;
+				case 10 :
+					((string[]) buf[0])[0] = rslt.getVarchar(1);
+					((long[]) buf[1])[0] = rslt.getLong(2);
+					((long[]) buf[2])[0] = rslt.getLong(3);
+					((string[]) buf[3])[0] = rslt.getVarchar(4);
+					return;
+				case 11 :
+					((long[]) buf[0])[0] = rslt.getLong(1);
+					((short[]) buf[1])[0] = rslt.getShort(2);
+					((bool[]) buf[2])[0] = rslt.wasNull(2);
+					((short[]) buf[3])[0] = rslt.getShort(3);
+					((bool[]) buf[4])[0] = rslt.wasNull(3);
+					((DateTime[]) buf[5])[0] = rslt.getGXDateTime(4);
+					((bool[]) buf[6])[0] = rslt.wasNull(4);
+					((long[]) buf[7])[0] = rslt.getLong(5);
+					((DateTime[]) buf[8])[0] = rslt.getGXDate(6);
+					return;
+				case 12 :
+					((long[]) buf[0])[0] = rslt.getLong(1);
+					((string[]) buf[1])[0] = rslt.getString(2, 1);
+					((bool[]) buf[2])[0] = rslt.wasNull(2);
+					((string[]) buf[3])[0] = rslt.getString(3, 2);
+					((bool[]) buf[4])[0] = rslt.wasNull(3);
+					((short[]) buf[5])[0] = rslt.getShort(4);
+					((bool[]) buf[6])[0] = rslt.wasNull(4);
+					((DateTime[]) buf[7])[0] = rslt.getGXDateTime(5);
+					((bool[]) buf[8])[0] = rslt.wasNull(5);
+					((long[]) buf[9])[0] = rslt.getLong(6);
+					((DateTime[]) buf[10])[0] = rslt.getGXDate(7);
+					return;
+				case 14 :
+				case 15 :
+					((long[]) buf[0])[0] = rslt.getLong(1);
+					((string[]) buf[1])[0] = rslt.getString(2, 2);
+					((bool[]) buf[2])[0] = rslt.wasNull(2);
+					((short[]) buf[3])[0] = rslt.getShort(3);
+					((bool[]) buf[4])[0] = rslt.wasNull(3);
+					((DateTime[]) buf[5])[0] = rslt.getGXDateTime(4);
+					((bool[]) buf[6])[0] = rslt.wasNull(4);
+					((long[]) buf[7])[0] = rslt.getLong(5);
+					((DateTime[]) buf[8])[0] = rslt.getGXDate(6);
+					return;
+				case 16 :
+					((long[]) buf[0])[0] = rslt.getLong(1);
+					((short[]) buf[1])[0] = rslt.getShort(2);
+					((string[]) buf[2])[0] = rslt.getString(3, 1);
+					((short[]) buf[3])[0] = rslt.getShort(4);
+					((long[]) buf[4])[0] = rslt.getLong(5);
+					return;
+			}
+		}
+	}
+
 }
