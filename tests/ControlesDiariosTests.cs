@@ -57,6 +57,13 @@ public class ControlesDiariosTests
 		return rows;
 	}
 
+	static GxContext NewContext()
+	{
+		GxContext context = new GxContext();
+		DataStoreUtil.LoadDataStores(context);
+		return context;
+	}
+
 	static int Run() => acontrolesdiarios.Main(new[] { "\\config:" + ConfigFile });
 
 	static void Recipients(long empresa, string first, string second, string third) =>
@@ -150,8 +157,7 @@ public class ControlesDiariosTests
 
 	static List<string> Reported(long empresa)
 	{
-		GxContext context = new GxContext();
-		DataStoreUtil.LoadDataStores(context);
+		GxContext context = NewContext();
 		new vrf_caes_firmadigital(context).execute(empresa, out string xml, out short count);
 		GxObjectCollection items = new GxObjectCollection(context, "CAES_Reportados.CAES_ReportadosItem", "cfe.facturacionElectronica.com.uy", "SdtCAES_Reportados_CAES_ReportadosItem", "GeneXus.Programs");
 		items.FromXml(xml, "");
@@ -171,8 +177,7 @@ public class ControlesDiariosTests
 	{
 		Sql("INSERT INTO FEFactura VALUES (1, current_date, 1, 'AE', now(), 0, 1, NULL), (1, current_date - 1, 2, 'AE', now(), 0, 1, NULL), (1, current_date - 1, 3, 'AE', now(), 0, 1, NULL), (1, current_date - 2, 4, 'AE', now(), 0, 1, NULL), (1, current_date - 365, 5, 'AE', now(), 0, 1, NULL), (1, current_date - 366, 6, 'AE', now(), 0, 1, NULL)");
 		Sql("INSERT INTO Resumen VALUES (1, current_date - 2, 1, 'AS'), (1, current_date - 1, 1, 'BE')");
-		GxContext context = new GxContext();
-		DataStoreUtil.LoadDataStores(context);
+		GxContext context = NewContext();
 		long empresa = 1;
 		new chequeoreportes365dias(context).execute(ref empresa, out string text);
 		context.CloseConnections();
@@ -242,8 +247,7 @@ public class ControlesDiariosTests
 		Recipients(1, "a@acme.uy", "", "");
 		Sql($"INSERT INTO EmpresaParametros VALUES (1, 'SMTP_SERVIDOR', '127.0.0.1'), (1, 'SMTP_PUERTO', '{port}')");
 		Assert.Equal(0, Run());
-		GxContext context = new GxContext();
-		DataStoreUtil.LoadDataStores(context);
+		GxContext context = NewContext();
 		string subject = "s", body = "b";
 		short html = 1;
 		new enviarcorreodatosenparam(context).execute(1, "a@acme.uy", "", "", "", "", "", ref subject, ref body, ref html, out bool error, out string message);
@@ -263,8 +267,7 @@ public class ControlesDiariosTests
 	[Fact]
 	public void ExecuteSubmit_ReturnsAtOnceAndRunsInTheBackground()
 	{
-		GxContext context = new GxContext();
-		DataStoreUtil.LoadDataStores(context);
+		GxContext context = NewContext();
 		new acontrolesdiarios(context).executeSubmit();
 		Assert.Empty(Rows("SELECT 1 FROM MailMensaje"));
 		for (int i = 0; i < 100 && Rows("SELECT 1 FROM MailMensaje WHERE EmpresaId = 2").Count == 0; i++) Thread.Sleep(100);
@@ -274,8 +277,7 @@ public class ControlesDiariosTests
 	[Fact]
 	public void Execute_OnTheCallersContext_LeavesItsConnectionOpen()
 	{
-		GxContext context = new GxContext();
-		DataStoreUtil.LoadDataStores(context);
+		GxContext context = NewContext();
 		NpgsqlConnection connection = context.GetDataStore("Default").Connection;
 		new acontrolesdiarios(context).execute();
 		Assert.Equal(System.Data.ConnectionState.Open, connection.State);
