@@ -23,7 +23,7 @@ namespace GeneXus.Utils
 		/* Right-aligned in a fixed width; a number that does not fit gives asterisks. */
 		public static string Str( decimal value, int length, int decimals )
 		{
-			string text = Math.Round( value, decimals ).ToString( "F" + decimals, CultureInfo.InvariantCulture );
+			string text = value.ToString( "F" + decimals, CultureInfo.InvariantCulture );
 			return text.Length > length ? new string( '*', length ) : text.PadLeft( length );
 		}
 
