@@ -850,9 +850,6 @@ namespace GeneXus.Programs
 			Gx_date = DateTimeUtil.Today( context);
 			// AV59Pgmname tags every debug entry written by prcdebugfile during the run.
 			AV59Pgmname = "AControlesDiarios";
-			/* GeneXus formulas. */
-			Gx_date = DateTimeUtil.Today( context);
-			AV59Pgmname = "AControlesDiarios";
 			context.Gx_err = 0;
 		}
 
