@@ -131,7 +131,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(0) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -146,7 +146,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(1) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -161,7 +161,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(2) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -176,7 +176,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(3) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -191,7 +191,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(4) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -206,7 +206,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(5) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -221,7 +221,7 @@ namespace GeneXus.Programs
 			if ( (pr_default.getStatus(6) == 1) )
 			{
 				context.Gx_err = 1;
-				Gx_emsg = (string)(context.GetMessage( "GXM_noupdate", ""));
+				Gx_emsg = context.GetMessage( "GXM_noupdate", "");
 			}
 			else
 			{
@@ -330,11 +330,11 @@ namespace GeneXus.Programs
 					AV51CAES_Reportado = ((SdtCAES_Reportados_CAES_ReportadosItem)AV50CAES_Reportados.Item(AV60GXV1));
 					// Str pads to a fixed width. For example, 7 days gives "   7" in 4 columns,
 					// and the remaining count uses 10 columns.
-					AV52lineavarchar = "Tipo CFE: " + StringUtil.Str( (decimal)(AV51CAES_Reportado.gxTpr_Tipocfe), 4, 0) + " // ";
-					AV52lineavarchar = AV52lineavarchar + "dias faltantes para vencer: " + StringUtil.Str( (decimal)(AV51CAES_Reportado.gxTpr_Dias), 4, 0) + " // ";
-					AV52lineavarchar = AV52lineavarchar + "Cantidad de caes restantes: " + StringUtil.Str( (decimal)(AV51CAES_Reportado.gxTpr_Faltan), 10, 0);
+					AV52lineavarchar = "Tipo CFE: " + StringUtil.Str( AV51CAES_Reportado.gxTpr_Tipocfe, 4, 0) + " // ";
+					AV52lineavarchar = AV52lineavarchar + "dias faltantes para vencer: " + StringUtil.Str( AV51CAES_Reportado.gxTpr_Dias, 4, 0) + " // ";
+					AV52lineavarchar = AV52lineavarchar + "Cantidad de caes restantes: " + StringUtil.Str( AV51CAES_Reportado.gxTpr_Faltan, 10, 0);
 					AV49varchar = AV49varchar + AV52lineavarchar + StringUtil.NewLine( );
-					AV60GXV1 = (int)(AV60GXV1+1);
+					AV60GXV1 = AV60GXV1+1;
 				}
 				// A CAE entry is added only when at least one non-blank line was built, and its
 				// subject is added at the same index as its body.
@@ -371,8 +371,8 @@ namespace GeneXus.Programs
 							n102FECabTmstFirma = P003113_n102FECabTmstFirma[0];
 							A3FECabId = P003113_A3FECabId[0];
 							A2FEFechaAlta = P003113_A2FEFechaAlta[0];
-							AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " NO FUE SINCRONIZADA ", 0);
-							AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " NO FUE SINCRONIZADA", 0);
+							AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " NO FUE SINCRONIZADA ", 0);
+							AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " NO FUE SINCRONIZADA", 0);
 							pr_default.readNext(11);
 						}
 						pr_default.close(11);
@@ -402,8 +402,8 @@ namespace GeneXus.Programs
 						n102FECabTmstFirma = P003114_n102FECabTmstFirma[0];
 						A3FECabId = P003114_A3FECabId[0];
 						A2FEFechaAlta = P003114_A2FEFechaAlta[0];
-						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " DGI RECHAZO COMPROBANTE ", 0);
-						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " DGI RECHAZO COMPROBANTE.", 0);
+						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " DGI RECHAZO COMPROBANTE ", 0);
+						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " DGI RECHAZO COMPROBANTE.", 0);
 						// The rejected invoice is flagged with FEFinInterfase "E" through
 						// statement 13, keyed on company, creation date and FECabId. The flag is
 						// written as non-null, and the FEFactura cache is marked stale so cached
@@ -436,8 +436,8 @@ namespace GeneXus.Programs
 						n102FECabTmstFirma = P003116_n102FECabTmstFirma[0];
 						A3FECabId = P003116_A3FECabId[0];
 						A2FEFechaAlta = P003116_A2FEFechaAlta[0];
-						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
-						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
+						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
+						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " SE RECHAZO SOBRE POR PARTE DE DGI  ", 0);
 						pr_default.readNext(14);
 					}
 					pr_default.close(14);
@@ -461,8 +461,8 @@ namespace GeneXus.Programs
 						n102FECabTmstFirma = P003117_n102FECabTmstFirma[0];
 						A3FECabId = P003117_A3FECabId[0];
 						A2FEFechaAlta = P003117_A2FEFechaAlta[0];
-						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( (decimal)(A3FECabId), 15, 0)) + " SE GENERO ERROR AL FIRMAR ", 0);
-						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( (decimal)(A3FECabId), 15, 0) + " SE GENERO ERROR AL FIRMAR ", 0);
+						AV11mensaje.Add("FACTURA CON FECABID =  : " + StringUtil.Trim( StringUtil.Str( A3FECabId, 15, 0)) + " SE GENERO ERROR AL FIRMAR ", 0);
+						AV12asunto.Add("Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". ERROR FACTURA CON FECABID =  : " + StringUtil.Str( A3FECabId, 15, 0) + " SE GENERO ERROR AL FIRMAR ", 0);
 						pr_default.readNext(15);
 					}
 					pr_default.close(15);
@@ -487,9 +487,9 @@ namespace GeneXus.Programs
 						A282MailMensajeId = P003118_A282MailMensajeId[0];
 						if ( A326MailMensajeErrorBool == 1 )
 						{
-							AV34contarmailserror = (int)(AV34contarmailserror+1);
+							AV34contarmailserror = AV34contarmailserror+1;
 						}
-						AV33contarmails = (int)(AV33contarmails+1);
+						AV33contarmails = AV33contarmails+1;
 						pr_default.readNext(16);
 					}
 					pr_default.close(16);
@@ -511,7 +511,7 @@ namespace GeneXus.Programs
 					// The subject repeats the configured threshold as text, and the body gives the
 					// total count and the error count.
 					AV30asuntoX = "Empresa: " + StringUtil.Trim( A170EmpresaRazonSocial) + ". Bandeja de Salida con mas de " + StringUtil.Trim( AV32cantmailsinprocesar) + " sin enviar";
-					AV31body = "En la bandeja de salida hay " + StringUtil.Trim( StringUtil.Str( (decimal)(AV33contarmails), 10, 0)) + " mails sin enviar. Por favor revisar los motivos." + StringUtil.NewLine( ) + "de esos mails hay " + StringUtil.Trim( StringUtil.Str( (decimal)(AV34contarmailserror), 10, 0)) + " mails con ERROR." + StringUtil.NewLine( );
+					AV31body = "En la bandeja de salida hay " + StringUtil.Trim( StringUtil.Str( AV33contarmails, 10, 0)) + " mails sin enviar. Por favor revisar los motivos." + StringUtil.NewLine( ) + "de esos mails hay " + StringUtil.Trim( StringUtil.Str( AV34contarmailserror, 10, 0)) + " mails con ERROR." + StringUtil.NewLine( );
 					if ( StringUtil.StrCmp(StringUtil.Trim( AV18destinatario), "") != 0 )
 					{
 						// GXt_int1 goes to the callee by ref, so it is set back to 1 before every
@@ -592,7 +592,7 @@ namespace GeneXus.Programs
 						// The first copy is saved for AV18destinatario without checking for blank.
 						// The second and third copies are saved only for non-blank addresses.
 						AV17MailMensaje = new SdtMailMensaje(context);
-						new prcdebugfile(context ).execute(  AV59Pgmname, StringUtil.Str( (decimal)(AV16i), 4, 0)) ;
+						new prcdebugfile(context ).execute(  AV59Pgmname, StringUtil.Str( AV16i, 4, 0)) ;
 						new prcdebugfile(context ).execute(  AV59Pgmname, ((string)AV11mensaje.Item(AV16i))) ;
 						AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
 						GXt_int2 = 0;

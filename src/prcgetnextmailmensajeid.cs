@@ -27,7 +27,7 @@ namespace GeneXus.Programs
 		{
 			/* Using cursor P00052 */
 			pr_default.execute(0, new Object[] {AV8EmpresaId});
-			AV9MailMensajeId = (long)(P00052_A282MailMensajeId[0]+1);
+			AV9MailMensajeId = P00052_A282MailMensajeId[0]+1;
 			pr_default.close(0);
 			cleanup();
 		}

@@ -45,7 +45,7 @@ namespace GeneXus.Programs
 					AV15CAES_Reportado = new SdtCAES_Reportados_CAES_ReportadosItem(context);
 					AV15CAES_Reportado.gxTpr_Tipocfe = P00082_A176CAETipoCFE[0];
 					AV15CAES_Reportado.gxTpr_Dias = (short)(AV14Dias);
-					AV15CAES_Reportado.gxTpr_Faltan = (long)(P00082_A178CAENroHasta[0]-P00082_A179CAEUltimoNro[0]);
+					AV15CAES_Reportado.gxTpr_Faltan = P00082_A178CAENroHasta[0]-P00082_A179CAEUltimoNro[0];
 					AV16CAES_Reportados.Add(AV15CAES_Reportado, 0);
 				}
 				pr_default.readNext(0);
