@@ -297,8 +297,6 @@ namespace GeneXus.Programs
 				// the previous company never reach this company's mails.
 				AV11mensaje = new GxSimpleCollection();
 				AV12asunto = new GxSimpleCollection();
-				AV11mensaje.Clear();
-				AV12asunto.Clear();
 				AV14CertificadoThumbPrint = "";
 				AV17MailMensaje = new SdtMailMensaje(context);
 				AV10caeNumeradoresPendientes = 0;
@@ -317,8 +315,6 @@ namespace GeneXus.Programs
 				AV27unicoMail = 0;
 				AV29varcharControl = "";
 				new prcdebugfile(context ).execute(  AV59Pgmname, "En empresa") ;
-				AV49varchar = "";
-				GXt_int1 = 0;
 				// The reported CAE ranges come back as XML and are loaded into
 				// AV50CAES_Reportados. AV49varchar is then reused to build the text lines.
 				new vrf_caes_firmadigital(context ).execute(  A1EmpresaId, out  AV49varchar, out  GXt_int1) ;
@@ -571,12 +567,10 @@ namespace GeneXus.Programs
 							AV16i = (short)(AV16i+1);
 						}
 						AV11mensaje = new GxSimpleCollection();
-						AV11mensaje.Clear();
 						AV11mensaje.Add(AV24mensajeConcatenado, 0);
 						if ( AV12asunto.Count != 1 )
 						{
 							AV12asunto = new GxSimpleCollection();
-							AV12asunto.Clear();
 							AV12asunto.Add("Advertencias o Errores Varios - Facturación Electrónica", 0);
 						}
 					}
@@ -595,7 +589,6 @@ namespace GeneXus.Programs
 						new prcdebugfile(context ).execute(  AV59Pgmname, StringUtil.Str( AV16i, 4, 0)) ;
 						new prcdebugfile(context ).execute(  AV59Pgmname, ((string)AV11mensaje.Item(AV16i))) ;
 						AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-						GXt_int2 = 0;
 						// Each copy asks for its own MailMensajeId from prcgetnextmailmensajeid,
 						// so copies of the same alert get distinct ids.
 						new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int2) ;
@@ -625,7 +618,6 @@ namespace GeneXus.Programs
 						{
 							AV17MailMensaje = new SdtMailMensaje(context);
 							AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-							GXt_int2 = 0;
 							new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int2) ;
 							AV17MailMensaje.gxTpr_Mailmensajeid = GXt_int2;
 							AV17MailMensaje.gxTpr_Mailmensajefrom = AV19EmpresaCorreo;
@@ -648,7 +640,6 @@ namespace GeneXus.Programs
 						{
 							AV17MailMensaje = new SdtMailMensaje(context);
 							AV17MailMensaje.gxTpr_Empresaid = A1EmpresaId;
-							GXt_int2 = 0;
 							new prcgetnextmailmensajeid(context ).execute(  A1EmpresaId, out  GXt_int2) ;
 							AV17MailMensaje.gxTpr_Mailmensajeid = GXt_int2;
 							AV17MailMensaje.gxTpr_Mailmensajefrom = AV19EmpresaCorreo;
