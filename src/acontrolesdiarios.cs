@@ -297,21 +297,15 @@ namespace GeneXus.Programs
 				// the previous company never reach this company's mails.
 				AV11mensaje = new GxSimpleCollection();
 				AV12asunto = new GxSimpleCollection();
-				AV14CertificadoThumbPrint = "";
 				AV17MailMensaje = new SdtMailMensaje(context);
-				AV10caeNumeradoresPendientes = 0;
 				AV18destinatario = "";
 				AV20destinatario2 = "";
 				AV23destinatario3 = "";
 				AV19EmpresaCorreo = "";
 				AV16i = 0;
 				AV24mensajeConcatenado = "";
-				AV25MensajeDesde = 0;
 				AV8ParametroValor = "";
-				AV22ResumenPendienteFecha = DateTime.MinValue;
-				AV21ResumenPendienteSecuencia = 0;
 				AV26SincronizarFacturas = 0;
-				AV28STR = "";
 				AV27unicoMail = 0;
 				AV29varcharControl = "";
 				new prcdebugfile(context ).execute(  AV59Pgmname, "En empresa") ;
@@ -700,7 +694,6 @@ namespace GeneXus.Programs
 			A162ParametroCode = "";
 			A163ParametroValor = "";
 			Gx_emsg = "";
-			scmdbuf = "";
 			P00319_A1EmpresaId = new long[1] ;
 			AV48SoloCAES = "";
 			AV8ParametroValor = "";
@@ -716,15 +709,12 @@ namespace GeneXus.Programs
 			A174EmpresaCorreo = "";
 			AV11mensaje = new GxSimpleCollection();
 			AV12asunto = new GxSimpleCollection();
-			AV14CertificadoThumbPrint = "";
 			AV17MailMensaje = new SdtMailMensaje(context);
 			AV18destinatario = "";
 			AV20destinatario2 = "";
 			AV23destinatario3 = "";
 			AV19EmpresaCorreo = "";
 			AV24mensajeConcatenado = "";
-			AV22ResumenPendienteFecha = DateTime.MinValue;
-			AV28STR = "";
 			AV29varcharControl = "";
 			AV59Pgmname = "";
 			AV49varchar = "";
@@ -846,10 +836,7 @@ namespace GeneXus.Programs
 
 		private short AV9caeDiasVenc ;
 		private short AV46certificadoDiasVenc ;
-		private short AV10caeNumeradoresPendientes ;
 		private short AV16i ;
-		private short AV25MensajeDesde ;
-		private short AV21ResumenPendienteSecuencia ;
 		private short AV26SincronizarFacturas ;
 		private short AV27unicoMail ;
 		private short A324FEFacturaSincronizada ;
@@ -857,7 +844,6 @@ namespace GeneXus.Programs
 		private short A288MailMensajeProcesado ;
 		private short A326MailMensajeErrorBool ;
 		private short GXt_int1 ;
-		private int GX_INS21 ;
 		private int AV60GXV1 ;
 		private int AV33contarmails ;
 		private int AV34contarmailserror ;
@@ -867,9 +853,7 @@ namespace GeneXus.Programs
 		private long A282MailMensajeId ;
 		private long GXt_int2 ;
 		private string Gx_emsg ;
-		private string scmdbuf ;
 		private string AV48SoloCAES ;
-		private string AV28STR ;
 		private string AV59Pgmname ;
 		private string A344FEFinInterfase ;
 		private string A103FECabEstadoFactura ;
@@ -877,7 +861,6 @@ namespace GeneXus.Programs
 		private string AV35EnviarMailDirecto ;
 		private string AV32cantmailsinprocesar ;
 		private DateTime A102FECabTmstFirma ;
-		private DateTime AV22ResumenPendienteFecha ;
 		private DateTime Gx_date ;
 		private DateTime A2FEFechaAlta ;
 		private bool BRK3112 ;
@@ -892,7 +875,6 @@ namespace GeneXus.Programs
 		private string AV8ParametroValor ;
 		private string A170EmpresaRazonSocial ;
 		private string A174EmpresaCorreo ;
-		private string AV14CertificadoThumbPrint ;
 		private string AV18destinatario ;
 		private string AV20destinatario2 ;
 		private string AV23destinatario3 ;
